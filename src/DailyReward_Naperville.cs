@@ -199,8 +199,8 @@ public class DailyReward_Naperville : MonoBehaviour
 
 	public void Claim()
 	{
-		_vehiclese.GetComponent<VehicleSelection_Naperville>().UpdateCash();
-		_vehiclese.GetComponent<Menu_Naperville>().UpdateCoins();
+		_vehiclese.GetComponent<VehicleSelection>().UpdateCash();
+		_vehiclese.GetComponent<Menu>().UpdateCoins();
 		_vehiclese.SetActive (true);
 		this.gameObject.SetActive (false);
 	}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ModeSelection : MonoBehaviour
+{
+    public static int modeselected;
+    public static int level;
+}

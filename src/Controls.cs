@@ -16,6 +16,7 @@ public class Controls : MonoBehaviour
         {
             PlayerPrefs.SetInt("Steer", 1);
         }
+        CheckAutoButton();
 
         // The game stays paused until a steering choice is made in ControlActions, which restores
         // timeScale to 1.
@@ -65,7 +66,7 @@ public class Controls : MonoBehaviour
     public void AutoRace()
     {
         Check();
-
+        CheckAutoButton();
     }
 
     /// <summary>

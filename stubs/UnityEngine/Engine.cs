@@ -66,7 +66,7 @@ namespace UnityEngine
                 {
                     m.Enable();
                 }
-                if (c is MonoBehaviour stopped && !active)
+                else if (c is MonoBehaviour stopped)
                 {
                     waiting.RemoveAll(l => l.owner == stopped && l.routine != null);
                 }
@@ -121,21 +121,21 @@ namespace UnityEngine
             }
             foreach (Pending l in waiting.ToArray())
             {
-                if (l.frame < frame && l.at <= time + 1e-6 && waiting.Remove(l))
+                if (l.frame >= frame || l.at > time + 1e-6 || !waiting.Contains(l))
                 {
-                    if (l.routine != null)
-                    {
-                        waiting.Add(l);
-                        Resume(l);
-                    }
-                    else if (l.owner.Method(l.method) == null)
-                    {
-                        Debug.LogError("Trying to Invoke method: " + l.owner.GetType().Name + "." + l.method + " couldn't be called.");
-                    }
-                    else
-                    {
-                        l.owner.Call(l.method);
-                    }
+                    continue;
+                }
+                if (l.routine != null)
+                {
+                    Resume(l);
+                }
+                else if (waiting.Remove(l) && l.owner.Method(l.method) == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + l.owner.GetType().Name + "." + l.method + " couldn't be called.");
+                }
+                else
+                {
+                    l.owner.Call(l.method);
                 }
             }
             SceneManager.Tick();

@@ -90,10 +90,14 @@ public static class Host
         button = Make("button", panel);
         foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))
+            {
+                continue;
+            }
             bool array = f.FieldType.IsArray;
             Type t = array ? f.FieldType.GetElementType() : f.FieldType;
             Array values = Array.CreateInstance(t, !array ? 1 : f.Name == "_levels" ? 15 : f.Name == "daytex" || f.Name == "coinstexts" || f.Name == "totalcoinsadded" ? 7 : 3);
-            for (int i = 0; i < values.Length && (f.IsPublic || f.IsDefined(typeof(SerializeField))); i++)
+            for (int i = 0; i < values.Length; i++)
             {
                 string name = array ? f.Name + " " + (i + 1) : f.Name;
                 values.SetValue(t == typeof(GameObject) ? (name == "thisobj" ? panel : Make(name, panel))

@@ -71,11 +71,11 @@ namespace UnityEngine
                     waiting.RemoveAll(l => l.owner == stopped && l.routine != null);
                 }
             }
-            foreach (GameObject child in objects.ToArray())
+            foreach (Transform child in o.transform.children.ToArray())
             {
-                if (child.transform.parent == o.transform && child.activeSelf)
+                if (child.gameObject.activeSelf)
                 {
-                    Activated(child, active);
+                    Activated(child.gameObject, active);
                 }
             }
         }

@@ -169,7 +169,7 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new List<Transform>();
         public Transform parent { get; private set; }
         public Vector3 localPosition = Vector3.zero;
         public Vector3 localScale = Vector3.one;

@@ -3,6 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
+using System.Globalization;
 
 public class DailyReward : MonoBehaviour
 {
@@ -57,7 +58,7 @@ public class DailyReward : MonoBehaviour
         if (PlayerPrefs.GetInt("Daily") <= 0)
         {
             DateTime current = DateTime.Now;
-            PlayerPrefs.SetString("PlayDate", current.ToString());
+            PlayerPrefs.SetString("PlayDate", current.ToString("s"));
             PlayerPrefs.SetInt("Daily", 1);
             PlayerPrefs.SetInt("TotalDays", 1);
             PlayerPrefs.SetInt("RewardClaimed", 0);
@@ -67,9 +68,13 @@ public class DailyReward : MonoBehaviour
     public void dayCheck()
     {
         string currDay = PlayerPrefs.GetString("PlayDate");
-        // The date is parsed back with the current culture, so it must be read under the same
-        // culture settings used by ToString when it was saved.
-        DateTime oldDay = System.Convert.ToDateTime(currDay);
+        // The date is saved in the sortable form, which reads the same under any culture; a date
+        // saved in the culture's own form by an earlier version is parsed with the current culture.
+        DateTime oldDay;
+        if (!DateTime.TryParseExact(currDay, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out oldDay))
+        {
+            oldDay = System.Convert.ToDateTime(currDay);
+        }
 
         DateTime current = System.DateTime.Now;
 
@@ -101,7 +106,7 @@ public class DailyReward : MonoBehaviour
 
             Debug.Log("New Reward!");
 
-            string temp = Convert.ToString(current);
+            string temp = current.ToString("s");
             PlayerPrefs.SetString("PlayDate", temp);
             totaldays = PlayerPrefs.GetInt("TotalDays");
             PlayerPrefs.SetInt("TotalDays", totaldays + 1);
@@ -112,7 +117,7 @@ public class DailyReward : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalDays", 1);
             DateTime current1 = System.DateTime.Now;
-            PlayerPrefs.SetString("PlayDate", current1.ToString());
+            PlayerPrefs.SetString("PlayDate", current1.ToString("s"));
             PlayerPrefs.SetInt("RewardClaimed",0);
             Debug.Log("total days greater than 1");
 

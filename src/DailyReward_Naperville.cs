@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -57,7 +58,7 @@ public class DailyReward_Naperville : MonoBehaviour
 		// First run only: seeds PlayDate as now, so dayCheck below sees a difference of 0 days.
 		if (PlayerPrefs.GetInt ("Daily") <= 0) {
 			DateTime currentdName = DateTime.Now;
-			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ());
+			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ("s"));
 			PlayerPrefs.SetInt ("Daily", 1);
 			PlayerPrefs.SetInt ("TotalDays", 1);
 			PlayerPrefs.SetInt ("RewardClaimed", 0);
@@ -72,7 +73,12 @@ public class DailyReward_Naperville : MonoBehaviour
 		
 		string loadData = PlayerPrefs.GetString("PlayDate");
 
-		DateTime old = Convert.ToDateTime(loadData);
+		// Saved in the sortable form, which reads the same under any culture; an earlier version's
+		// date in the culture's own form is parsed with the current culture.
+		DateTime old;
+		if (!DateTime.TryParseExact (loadData, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out old)) {
+			old = Convert.ToDateTime(loadData);
+		}
 
 		DateTime current = DateTime.Now;
 		Debug.Log("LastDay: " + old);
@@ -105,7 +111,7 @@ public class DailyReward_Naperville : MonoBehaviour
 		if(diffrence.Days >= 1  && diffrence.Days < 2)
 		{
 			Debug.Log("New Reward!");
-			string save = Convert.ToString(current);
+			string save = current.ToString ("s");
 			PlayerPrefs.SetString("PlayDate", save); 
 
 			totaldays = PlayerPrefs.GetInt ("TotalDays");
@@ -119,7 +125,7 @@ public class DailyReward_Naperville : MonoBehaviour
 		{
 			PlayerPrefs.SetInt ("TotalDays", 1);
 			DateTime currentdName = DateTime.Now;
-			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ());
+			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ("s"));
 			PlayerPrefs.SetInt ("RewardClaimed", 0);
 			Debug.Log ("total days greater than 1");
 		}

@@ -39,7 +39,7 @@ public class Energy : MonoBehaviour
 	
 	void Update () 
     {
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Input.GetKeyDown(KeyCode.A) && totalenergy > 0)
         {
             totalenergy--;
 

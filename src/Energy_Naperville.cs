@@ -43,7 +43,7 @@ public class Energy_Naperville : MonoBehaviour  {
     }
     void Update ()
     {
-	    if(Input.GetKeyDown(KeyCode.A))
+	    if(Input.GetKeyDown(KeyCode.A) && totalenergy > 0)
         {
             totalenergy--;
             reqtime = DateTime.Now.AddSeconds(10f);

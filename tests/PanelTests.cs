@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -162,6 +163,28 @@ public class PanelTests
         Assert.Equal("100", Label("coinstext"));
         Assert.False(Shown("menuobj"));
         Assert.True(Shown(script));
+    }
+
+    [Theory]
+    [InlineData("DailyReward")]
+    [InlineData("DailyReward_Naperville")]
+    public void DayCheckReadsThePlayDateAfterTheDateFormatChanges(string script)
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo other = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        other.DateTimeFormat.MonthNames = other.DateTimeFormat.MonthGenitiveNames = new[] { "Ja", "Fe", "Ma", "Ap", "My", "Jn", "Jl", "Au", "Se", "Oc", "No", "De", "" };
+        other.DateTimeFormat.ShortDatePattern = "dd MMMM yyyy";
+        try
+        {
+            CultureInfo.CurrentCulture = other;
+            Run("open " + script, "click DailyClaim", "wait 0.6");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
+        Run("open " + script);
+        Assert.True(Shown("_vehiclese"));
     }
 
     static void SeedDaily(int daysBack, int totalDays)

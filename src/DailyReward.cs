@@ -14,7 +14,7 @@ public class DailyReward : MonoBehaviour
     public int totaldays;
     public bool rewardclaimed;
     public int[] totalcoinsadded;
-    bool testing;
+    bool claiming;
     public Text coinstext;
 
     public GameObject maincam;
@@ -45,7 +45,7 @@ public class DailyReward : MonoBehaviour
     }
     void Start()
     {
-        testing = false;
+        claiming = false;
         UpdateCoins();
         // FF marks the first launch, which shows the menu once and is then set so it is skipped
         // later.
@@ -172,12 +172,12 @@ public class DailyReward : MonoBehaviour
     }
     public void DailyClaim()
     {
-		// The testing flag blocks repeated taps from adding the reward more than once before Claim
+		// The claiming flag blocks repeated taps from adding the reward more than once before Claim
 		// hides the panel.
-		if (!testing) {
+		if (!claiming) {
 			GameObject _sclaim = EventSystem.current.currentSelectedGameObject;
 			iTween.PunchScale (_sclaim, iTween.Hash ("x", 0.1, "y", 0.1f, "time", 0.5f));
-			testing = true;
+			claiming = true;
 			PlayerPrefs.SetInt ("RewardClaimed", 1);
 			IncreaseScore ();
 

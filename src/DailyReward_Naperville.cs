@@ -14,7 +14,7 @@ public class DailyReward_Naperville : MonoBehaviour
 	public int totaldays;
 	public bool rewardclaimed;
 	public int[] totalcoinsadded;
-	bool testing;
+	bool claiming;
 	public Text coinstext;
 	public GameObject maincam;
 	public GameObject[] mainobjs;
@@ -48,7 +48,7 @@ public class DailyReward_Naperville : MonoBehaviour
 	void Start()
 	{
 
-		testing = false;
+		claiming = false;
 		UpdateCoins ();
 		if (PlayerPrefs.GetInt ("FF") <= 0) {
 			menuobj.SetActive (true);
@@ -185,11 +185,11 @@ public class DailyReward_Naperville : MonoBehaviour
 
 	public void DailyClaim()
 	{
-		// testing blocks repeat taps from crediting the coins twice while Claim is delayed.
-		if (!testing) {
+		// claiming blocks repeat taps from crediting the coins twice while Claim is delayed.
+		if (!claiming) {
 			GameObject current = EventSystem.current.currentSelectedGameObject;
 			iTween.PunchScale(current,iTween.Hash("x",0.1,"y",0.1f,"time",0.5f));
-			testing = true;
+			claiming = true;
 
 			// Marked claimed before coins are added, so a later dayCheck within the same day goes
 			// to the already-claimed branch.

@@ -57,8 +57,7 @@ public class DailyReward : MonoBehaviour
         // First run seeds the streak: day 1, unclaimed, with the play date set to now.
         if (PlayerPrefs.GetInt("Daily") <= 0)
         {
-            DateTime current = DateTime.Now;
-            PlayerPrefs.SetString("PlayDate", current.ToString("s"));
+            PlayerPrefs.SetString("PlayDate", DateTime.Now.ToString("s"));
             PlayerPrefs.SetInt("Daily", 1);
             PlayerPrefs.SetInt("TotalDays", 1);
             PlayerPrefs.SetInt("RewardClaimed", 0);
@@ -106,8 +105,7 @@ public class DailyReward : MonoBehaviour
 
             Debug.Log("New Reward!");
 
-            string temp = current.ToString("s");
-            PlayerPrefs.SetString("PlayDate", temp);
+            PlayerPrefs.SetString("PlayDate", current.ToString("s"));
             totaldays = PlayerPrefs.GetInt("TotalDays");
             PlayerPrefs.SetInt("TotalDays", totaldays + 1);
             PlayerPrefs.SetInt("RewardClaimed", 0);
@@ -116,8 +114,7 @@ public class DailyReward : MonoBehaviour
         else if (difference.Days >= 2)
         {
             PlayerPrefs.SetInt("TotalDays", 1);
-            DateTime current1 = System.DateTime.Now;
-            PlayerPrefs.SetString("PlayDate", current1.ToString("s"));
+            PlayerPrefs.SetString("PlayDate", System.DateTime.Now.ToString("s"));
             PlayerPrefs.SetInt("RewardClaimed",0);
             Debug.Log("total days greater than 1");
 

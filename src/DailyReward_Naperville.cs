@@ -57,8 +57,7 @@ public class DailyReward_Naperville : MonoBehaviour
 
 		// First run only: seeds PlayDate as now, so dayCheck below sees a difference of 0 days.
 		if (PlayerPrefs.GetInt ("Daily") <= 0) {
-			DateTime currentdName = DateTime.Now;
-			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ("s"));
+			PlayerPrefs.SetString ("PlayDate", DateTime.Now.ToString ("s"));
 			PlayerPrefs.SetInt ("Daily", 1);
 			PlayerPrefs.SetInt ("TotalDays", 1);
 			PlayerPrefs.SetInt ("RewardClaimed", 0);
@@ -83,11 +82,11 @@ public class DailyReward_Naperville : MonoBehaviour
 		DateTime current = DateTime.Now;
 		Debug.Log("LastDay: " + old);
 		Debug.Log("CurrDay: " + current);
-		TimeSpan diffrence = current.Subtract(old);
+		TimeSpan difference = current.Subtract(old);
 
 		// Days counts whole 24-hour spans, not calendar days: 23 hours after the saved time still
 		// gives 0, so "today" means within a day of the last saved PlayDate.
-		if(diffrence.Days < 1 && PlayerPrefs.GetInt("RewardClaimed")  == 0)
+		if(difference.Days < 1 && PlayerPrefs.GetInt("RewardClaimed")  == 0)
 		{
 			print ("today");
 			thisobj.SetActive (true);
@@ -98,7 +97,7 @@ public class DailyReward_Naperville : MonoBehaviour
 
 		// Already claimed within the day: the reward panel is skipped and vehicle selection is
 		// shown.
-		if(diffrence.Days < 1 && PlayerPrefs.GetInt("RewardClaimed")  == 1)
+		if(difference.Days < 1 && PlayerPrefs.GetInt("RewardClaimed")  == 1)
 		{
 			print ("today");
 			Claim ();
@@ -108,11 +107,10 @@ public class DailyReward_Naperville : MonoBehaviour
 
 		// Exactly one full day since PlayDate continues the streak: PlayDate moves to now and
 		// TotalDays goes up by one, e.g. 3 becomes 4, with the reward unclaimed again.
-		if(diffrence.Days >= 1  && diffrence.Days < 2)
+		if(difference.Days >= 1  && difference.Days < 2)
 		{
 			Debug.Log("New Reward!");
-			string save = current.ToString ("s");
-			PlayerPrefs.SetString("PlayDate", save); 
+			PlayerPrefs.SetString("PlayDate", current.ToString ("s"));
 
 			totaldays = PlayerPrefs.GetInt ("TotalDays");
 			PlayerPrefs.SetInt ("TotalDays", totaldays + 1);
@@ -121,11 +119,10 @@ public class DailyReward_Naperville : MonoBehaviour
 
 
 		// Two or more full days since PlayDate breaks the streak, so the count restarts at day 1.
-		if(diffrence.Days >= 2 )
+		if(difference.Days >= 2 )
 		{
 			PlayerPrefs.SetInt ("TotalDays", 1);
-			DateTime currentdName = DateTime.Now;
-			PlayerPrefs.SetString ("PlayDate", currentdName.ToString ("s"));
+			PlayerPrefs.SetString ("PlayDate", DateTime.Now.ToString ("s"));
 			PlayerPrefs.SetInt ("RewardClaimed", 0);
 			Debug.Log ("total days greater than 1");
 		}

@@ -62,27 +62,27 @@ public class Complete : MonoBehaviour
     /// Dispatches a button name string; names that match no branch do nothing, and each scene
     /// change is delayed half a second by Invoke.
     /// </summary>
-    public void CompleteActions(string name1)
+    public void CompleteActions(string buttonname)
 	{
         
         
-        if (name1 == "Home")
+        if (buttonname == "Home")
         {
             ModeSelection.level = -1;
             Menu.menuopen = 1;
             Invoke("ShowMenu", 0.5f);
         }
-        if (name1 == "Next")
+        if (buttonname == "Next")
         {
             ModeSelection.level = -1;
             Menu.menuopen = 2;
             Invoke("ShowNextPage", 0.5f);
         }
-        if (name1 == "Retry")
+        if (buttonname == "Retry")
         {
             Invoke("Retry", 0.5f);
         }
-		if(name1=="Double")
+		if(buttonname=="Double")
 		{
 			if (PluginManager.Instance)
 			{
@@ -90,7 +90,7 @@ public class Complete : MonoBehaviour
 			}
 			print("double");
 		}
-         if (name1 == "Video")
+         if (buttonname == "Video")
         {
             if (PluginManager.Instance)
             {
@@ -99,7 +99,7 @@ public class Complete : MonoBehaviour
             print("video");
         }
      
-		if(name1=="Moregames")
+		if(buttonname=="Moregames")
 		{
 			if (PluginManager.Instance)
 			{
@@ -107,11 +107,11 @@ public class Complete : MonoBehaviour
 			}
 			print("moregames");
 		}
-        if(name1=="Shop")
+        if(buttonname=="Shop")
         {
             Invoke("ShopPage", 0.5f);
         }
-        if (name1 == "UnlockLevels")
+        if (buttonname == "UnlockLevels")
         {
             if (PluginManager.Instance)
             {
@@ -119,7 +119,7 @@ public class Complete : MonoBehaviour
             }
             print("UnlockLevels");
         }
-        if (name1 == "UnlockBikes")
+        if (buttonname == "UnlockBikes")
         {
             if (PluginManager.Instance)
             {
@@ -128,7 +128,7 @@ public class Complete : MonoBehaviour
             print("UnlockBikes");
         }
 
-		if(name1=="Share")
+		if(buttonname=="Share")
 		{
 			if (PluginManager.Instance)
 			{

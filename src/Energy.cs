@@ -80,7 +80,7 @@ public class Energy : MonoBehaviour
     void CheckIfRequired()
     {
         string s=PlayerPrefs.GetString("CurrentTime");
-        string[] currentdif=s.Split(':');
+        string[] timeparts=s.Split(':');
        
         for (int k = 0; k < 3; k++)
         {

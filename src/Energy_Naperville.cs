@@ -82,7 +82,7 @@ public class Energy_Naperville : MonoBehaviour  {
     void CheckIfRequired()
     {
         string s= PlayerPrefs.GetString("CurrentTime");
-        string[] s2 = s.Split(':');
+        string[] timeparts = s.Split(':');
 
         for (int i = 0; i < 3; i++)
         {

@@ -95,16 +95,16 @@ public class LevelSelection : MonoBehaviour
 
     public void LevelActions(int num)
 	{
-		GameObject _sclaim = EventSystem.current.currentSelectedGameObject;
+		GameObject _selected = EventSystem.current.currentSelectedGameObject;
 		// Lock state is read from the button's sprite, so the sprites set in ShowLevels and
 		// AllLocks decide what a tap does.
-		if (_sclaim.GetComponent<Image> ().sprite == openimg || _sclaim.GetComponent<Image> ().sprite == compimg) {
+		if (_selected.GetComponent<Image> ().sprite == openimg || _selected.GetComponent<Image> ().sprite == compimg) {
 			PlayButtonSound ();
 			clevel = num;
 			Invoke ("NextPage", 0.5f);
 
 		}
-        if (_sclaim.GetComponent<Image>().sprite == lockimg && PluginManager.Instance)
+        if (_selected.GetComponent<Image>().sprite == lockimg && PluginManager.Instance)
         {
             PluginManager.Instance.PurchaseProduct((int)PurchaseType_CaltaVo.UnlockLevels);
 
@@ -112,20 +112,20 @@ public class LevelSelection : MonoBehaviour
 		
 	}
 
-	public void LActions(string name1)
+	public void LActions(string buttonname)
     {
-        if (name1 == "Back")
+        if (buttonname == "Back")
         {
 			PlayButtonSound();
             Invoke("PreviousPage", 0.5f);
         }
 
-       if (name1 == "UnlockLevels" && PluginManager.Instance)
+       if (buttonname == "UnlockLevels" && PluginManager.Instance)
         {
             PluginManager.Instance.PurchaseProduct((int)PurchaseType_CaltaVo.UnlockLevels);
         }
 
-        if (name1 == "UnlockClose")
+        if (buttonname == "UnlockClose")
         {
             Invoke("NextPage", 0.5f);
         }

@@ -79,7 +79,7 @@ public class Loading : MonoBehaviour {
     {
         if(async!=null)
         {
-        loadingbar.GetComponent<Image>().fillAmount=async.progress;
+        loadingbar.fillAmount=async.progress;
             loadingtext.text = ((int)(async.progress * 100)).ToString() + " %";
             // Async loading reports 0.9 while it waits for activation, so that value is taken as
             // finished.

@@ -31,26 +31,27 @@ public static class Host
 
     public static void Command(string line)
     {
-        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string c = w.Length > 0 ? w[0] + w.Length : "";
-        Type open = c == "open2" ? Scripts.FirstOrDefault(t => t.Name == w[1] && t.IsSubclassOf(typeof(MonoBehaviour)) && t != typeof(PluginManager)) : null;
-        string[] set = c == "set3" ? w[1].Split('.') : new string[0];
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        // The command word with its count of words, e.g. "open2".
+        string command = words.Length > 0 ? words[0] + words.Length : "";
+        Type open = command == "open2" ? Scripts.FirstOrDefault(t => t.Name == words[1] && t.IsSubclassOf(typeof(MonoBehaviour)) && t != typeof(PluginManager)) : null;
+        string[] set = command == "set3" ? words[1].Split('.') : new string[0];
         FieldInfo field = set.Length == 2 ? Scripts.FirstOrDefault(t => t.Name == set[0])?.GetField(set[1], BindingFlags.Public | BindingFlags.Static) : null;
         float a = 0, b = 0;
-        bool numbers = w.Length > 1 && float.TryParse(w[1], CultureInfo.InvariantCulture, out a) && (w.Length < 3 || float.TryParse(w[2], CultureInfo.InvariantCulture, out b));
+        bool numbers = words.Length > 1 && float.TryParse(words[1], CultureInfo.InvariantCulture, out a) && (words.Length < 3 || float.TryParse(words[2], CultureInfo.InvariantCulture, out b));
         if (open != null)
         {
             Open(open);
         }
-        else if ((c == "click2" || c == "click3") && script != null)
+        else if ((command == "click2" || command == "click3") && script != null)
         {
-            Click(w[1], w.Length > 2 ? w[2] : null);
+            Click(words[1], words.Length > 2 ? words[2] : null);
         }
-        else if (c == "key2" && Enum.TryParse(w[1], out KeyCode key))
+        else if (command == "key2" && Enum.TryParse(words[1], out KeyCode key))
         {
             Input.keysDown.Add(key);
         }
-        else if (c == "drag3" && numbers)
+        else if (command == "drag3" && numbers)
         {
             Input.mousePosition = Vector3.zero;
             Input.mouseHeld = true;
@@ -60,15 +61,15 @@ public static class Host
             Input.mouseHeld = false;
             Engine.Frame();
         }
-        else if (c == "wait2" && numbers)
+        else if (command == "wait2" && numbers)
         {
             Engine.Run(a);
         }
-        else if (field != null && field.FieldType == typeof(int) && int.TryParse(w[2], out int value))
+        else if (field != null && field.FieldType == typeof(int) && int.TryParse(words[2], out int value))
         {
             field.SetValue(null, value);
         }
-        else if (c == "show1")
+        else if (command == "show1")
         {
             Show();
         }

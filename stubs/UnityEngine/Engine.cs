@@ -29,32 +29,32 @@ namespace UnityEngine
 
         internal static void Later(MonoBehaviour owner, string method, IEnumerator routine, float delay)
         {
-            Pending l = new Pending { owner = owner, method = method, routine = routine, at = time + delay, frame = frame };
-            waiting.Add(l);
+            Pending pending = new Pending { owner = owner, method = method, routine = routine, at = time + delay, frame = frame };
+            waiting.Add(pending);
             if (routine != null)
             {
-                Resume(l);
+                Resume(pending);
             }
         }
 
         // A coroutine runs to its next yield; WaitForSeconds counts scaled time, anything else a frame.
-        static void Resume(Pending l)
+        static void Resume(Pending pending)
         {
             bool more;
             try
             {
-                more = l.routine.MoveNext();
+                more = pending.routine.MoveNext();
             }
             catch (Exception e)
             {
                 Debug.LogError(e);
                 more = false;
             }
-            l.at = time + (l.routine.Current is WaitForSeconds w ? w.seconds : 0);
-            l.frame = frame;
+            pending.at = time + (pending.routine.Current is WaitForSeconds w ? w.seconds : 0);
+            pending.frame = frame;
             if (!more)
             {
-                waiting.Remove(l);
+                waiting.Remove(pending);
             }
         }
 
@@ -68,7 +68,7 @@ namespace UnityEngine
                 }
                 else if (c is MonoBehaviour stopped)
                 {
-                    waiting.RemoveAll(l => l.owner == stopped && l.routine != null);
+                    waiting.RemoveAll(pending => pending.owner == stopped && pending.routine != null);
                 }
             }
             foreach (Transform child in o.transform.children.ToArray())
@@ -119,23 +119,23 @@ namespace UnityEngine
                     m.Call("Update");
                 }
             }
-            foreach (Pending l in waiting.ToArray())
+            foreach (Pending pending in waiting.ToArray())
             {
-                if (l.frame >= frame || l.at > time + 1e-6 || !waiting.Contains(l))
+                if (pending.frame >= frame || pending.at > time + 1e-6 || !waiting.Contains(pending))
                 {
                     continue;
                 }
-                if (l.routine != null)
+                if (pending.routine != null)
                 {
-                    Resume(l);
+                    Resume(pending);
                 }
-                else if (waiting.Remove(l) && l.owner.Method(l.method) == null)
+                else if (waiting.Remove(pending) && pending.owner.Method(pending.method) == null)
                 {
-                    Debug.LogError("Trying to Invoke method: " + l.owner.GetType().Name + "." + l.method + " couldn't be called.");
+                    Debug.LogError("Trying to Invoke method: " + pending.owner.GetType().Name + "." + pending.method + " couldn't be called.");
                 }
                 else
                 {
-                    l.owner.Call(l.method);
+                    pending.owner.Call(pending.method);
                 }
             }
             SceneManager.Tick();
